@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// The touch area for looking around: while pressed, TouchDist is the pointer's movement at the
+/// last drag.
+/// </summary>
+public class FixedTouchField : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
+{
+    public static Vector2 TouchDist;
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        TouchDist = Vector2.zero;
+    }
+
+    public void OnDrag(PointerEventData eventData)
+    {
+        TouchDist = eventData.delta;
+    }
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        TouchDist = Vector2.zero;
+    }
+}
