@@ -72,7 +72,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsNotSerialized)
+                    if ((field.Attributes & FieldAttributes.NotSerialized) != 0)
                         continue;
                     field.SetValue(to, Remap(field.GetValue(from), map));
                 }
