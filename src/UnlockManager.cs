@@ -15,6 +15,7 @@ public class UnlockManager : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        coins = PlayerPrefs.GetInt("Coins", 0);
     }
 
     private void Update()

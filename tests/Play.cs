@@ -52,3 +52,14 @@ static class Play
         return Host.played.Count(c => c.name == name);
     }
 }
+
+static class Level
+{
+    /// <summary>Loads the scene as the game does, keeping what was saved.</summary>
+    public static void Load(string scene)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Host.Step();
+        Host.Step();
+    }
+}
