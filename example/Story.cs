@@ -20,10 +20,10 @@ public static partial class Scenes
     {
         Transform hospital = StoryPlayer(180);
         Box(Make("Car", Around(0, 1), null, "Car", CarLayer), new Vector3(2, 1.5f, 1));
-        Box(Make("Battery", Around(70, 1), null, "Untagged", PartsLayer), new Vector3(0.5f, 0.5f, 0.5f));
-        Box(Make("Wheel", Around(130, 1), null, "Untagged", PartsLayer), new Vector3(0.5f, 0.5f, 0.5f));
-        Box(Make("Fuel", Around(180, 1), null, "Untagged", PartsLayer), new Vector3(0.5f, 0.5f, 0.5f));
-        MakeNote("Note", Around(230, 1), "Untagged");
+        Box(Make("Battery", Around(70, 1), null, "Part", PartsLayer), new Vector3(0.5f, 0.5f, 0.5f));
+        Box(Make("Wheel", Around(130, 1), null, "Part", PartsLayer), new Vector3(0.5f, 0.5f, 0.5f));
+        Box(Make("Fuel", Around(180, 1), null, "Part", PartsLayer), new Vector3(0.5f, 0.5f, 0.5f));
+        MakeNote("Note", Around(230, 1), "Note");
         MakeNote("Newspaper", Around(270, 1), "Medlia Hospital Newspaper");
         Box(Make("Fence", Around(320, 1), null, "Hospital Fence"), new Vector3(1, 2, 0.2f));
         GameObject exitDoor = Make("Exit Door", new Vector3(0, 1.25f, 32.5f), hospital, "Exit Door");
@@ -48,14 +48,20 @@ public static partial class Scenes
 
     static void FirstSymbolScene()
     {
-        StoryPlayer(0);
+        StoryPlayer(180);
         Box(Make("Symbol", new Vector3(0, 1, 6), null, "Symbol"), new Vector3(0.5f, 0.5f, 0.5f));
         Make("Load Level", Vector3.zero).AddComponent<LoadLevel>().time = 60;
     }
 
-    /// <summary>The player of the story scenes, the objects its scripts find by tag, the cinematic camera and the UI; returns the hospital root.</summary>
+    /// <summary>The UI, the player of the story scenes, the objects its scripts find by tag and the cinematic camera; returns the hospital root.</summary>
     static Transform StoryPlayer(float yaw)
     {
+        Transform canvas = StoryUI();
+        GameObject objective = Label("Objective", canvas).gameObject;
+        objective.AddComponent<Animator>();
+        objective.AddComponent<Objective>();
+        GameObject paper = Make("Paper", Vector3.zero, canvas, "Paper");
+        paper.AddComponent<Image>();
         GameObject player = Make("Player", Vector3.zero, null, "Player");
         player.transform.rotation = Quaternion.Euler(0, yaw, 0);
         player.AddComponent<CharacterController>();
@@ -78,12 +84,6 @@ public static partial class Scenes
         cinematic.AddComponent<Animator>();
         cinematic.AddComponent<AudioSource>();
         Make("Cinematic Manager", Vector3.zero).AddComponent<CinematicManager>();
-        Transform canvas = StoryUI();
-        GameObject objective = Label("Objective", canvas).gameObject;
-        objective.AddComponent<Animator>();
-        objective.AddComponent<Objective>();
-        GameObject paper = Make("Paper", Vector3.zero, canvas, "Paper");
-        paper.AddComponent<Image>();
         return Make("Hospital", Vector3.zero, null, "Hospital").transform;
     }
 
