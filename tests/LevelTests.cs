@@ -326,9 +326,9 @@ public class LevelTests
         Transform flashlight = Play.Find("Flashlight").transform;
         Transform cam = Play.Find("Player Camera").transform;
         Play.Do("hold Mouse Y 1", "wait 0.5", "hold Mouse Y 0");
-        float behind = Vector3.Dot(flashlight.forward, cam.forward);
+        float behind = (flashlight.forward - cam.forward).magnitude;
         Play.Do("wait 2");
-        Assert.True(behind < 0.99f && Vector3.Dot(flashlight.forward, cam.forward) > 0.9999f);
+        Assert.True(behind > 0.1f && (flashlight.forward - cam.forward).magnitude < 0.01f);
 
         Play.Do("hold Mouse Y -1", "wait 0.5", "hold Mouse Y 0", "hold Vertical 1", "wait 1", "hold Vertical 0");
         Assert.False(Play.Find("Flashlight").activeSelf);

@@ -90,8 +90,7 @@ namespace UnityEngine
     public enum CursorLockMode
     {
         None,
-        Locked,
-        Confined
+        Locked
     }
 
     public static class Cursor
@@ -103,7 +102,6 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         WindowsPlayer,
-        LinuxPlayer,
         Android,
         IPhonePlayer
     }

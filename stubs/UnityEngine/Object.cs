@@ -123,16 +123,6 @@ namespace UnityEngine
         {
             return Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
         }
-
-        public override bool Equals(object other)
-        {
-            return base.Equals(other);
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
     }
 
     public class GameObject : Object
@@ -154,11 +144,6 @@ namespace UnityEngine
             Host.objects.Add(this);
             foreach (Type type in types.Where(t => !typeof(Transform).IsAssignableFrom(t)))
                 AddComponent(type);
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeInHierarchy
