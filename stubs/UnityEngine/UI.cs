@@ -21,18 +21,18 @@ namespace UnityEngine.UI
         public UnityEvent onClick = new UnityEvent();
     }
 
-    /// <summary>onValueChanged fires whenever the value changes, also when a script sets it.</summary>
-    public class Slider : MonoBehaviour
+    /// <summary>A control whose onValueChanged fires whenever the value changes, also when a script sets it.</summary>
+    public class ValueControl<T> : MonoBehaviour
     {
-        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
-        float current;
+        public UnityEvent<T> onValueChanged = new UnityEvent<T>();
+        protected T current;
 
-        public float value
+        public T value
         {
             get { return current; }
             set
             {
-                if (current == value)
+                if (EqualityComparer<T>.Default.Equals(current, value))
                     return;
                 current = value;
                 onValueChanged.Invoke(value);
@@ -40,39 +40,25 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : MonoBehaviour
+    public class Slider : ValueControl<float>
     {
-        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
-        bool current = true;
+    }
+
+    public class Dropdown : ValueControl<int>
+    {
+    }
+
+    public class Toggle : ValueControl<bool>
+    {
+        public Toggle()
+        {
+            current = true;
+        }
 
         public bool isOn
         {
-            get { return current; }
-            set
-            {
-                if (current == value)
-                    return;
-                current = value;
-                onValueChanged.Invoke(value);
-            }
-        }
-    }
-
-    public class Dropdown : MonoBehaviour
-    {
-        public UnityEvent<int> onValueChanged = new UnityEvent<int>();
-        int current;
-
-        public int value
-        {
-            get { return current; }
-            set
-            {
-                if (current == value)
-                    return;
-                current = value;
-                onValueChanged.Invoke(value);
-            }
+            get { return value; }
+            set { this.value = value; }
         }
     }
 }
