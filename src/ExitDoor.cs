@@ -12,8 +12,7 @@ public class ExitDoor : MonoBehaviour
     public bool isOpen;
 
     /// <summary>
-    /// Static so Plank can clear it; it stays false across scene loads until something sets it true
-    /// again.
+    /// Static so Plank can clear it; Start sets it again for each level.
     /// </summary>
     public static bool plank = true;
 
@@ -22,6 +21,7 @@ public class ExitDoor : MonoBehaviour
     private void Start()
     {
         timer = FindObjectOfType<HighScore>();
+        plank = true;
     }
 
     private void Update()

@@ -18,10 +18,12 @@ public class HighScore : MonoBehaviour
 
     private void Awake()
     {
-        // A copy created by reloading a scene destroys itself; the first instance keeps its
-        // seconds and map.
+        // A copy created by loading a level again destroys itself; the first instance times
+        // that level from zero.
         if (instance != null)
         {
+            instance.seconds = 0;
+            instance.Start();
             Destroy(gameObject);
         }
         else
@@ -33,8 +35,8 @@ public class HighScore : MonoBehaviour
 
     void Start()
     {
-        // On the surviving instance this runs once, in the scene where it was created, so isTiming
-        // and map come from that scene only.
+        // On the surviving instance this runs in the scene where it was created, and again from
+        // Awake in each scene that brings a copy, so isTiming and map follow the current scene.
         if (SceneManager.GetActiveScene().name == "House" || SceneManager.GetActiveScene().name == "Hospital")
             isTiming = true;
         else

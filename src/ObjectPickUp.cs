@@ -17,7 +17,7 @@ public class ObjectPickUp : MonoBehaviour
     
     void Start()
     {
-        
+        hasCrowbar = false;
     }
 
     // Update is called once per frame

@@ -341,4 +341,20 @@ public class LevelTests
         Assert.Equal(new Vector3(100, -100, 0), Play.Find("Player").transform.position);
         Assert.StartsWith("Your Time: 1:", Play.Text("Clock"));
     }
+
+    [Fact]
+    public void ASecondRoundTimesFromZeroWithThePlankBackAndNoCrowbar()
+    {
+        Play.Start("House");
+        Play.EnterHouse();
+        Code.symbols = 3;
+        Play.Do("look Wardrobe", "key E", "look Crowbar", "key E", "look Plank", "key E", "look Exit Door", "key E", "wait 1", "key E", "wait 3.1");
+        Assert.Equal("Main Menu", SceneManager.GetActiveScene().name);
+
+        Play.Do("click House", "wait 3.1", "wait 2");
+        Assert.Equal("House", SceneManager.GetActiveScene().name);
+        Assert.Equal(2, Play.Get<HighScore>("High Score").seconds, 0);
+        Assert.True(ExitDoor.plank);
+        Assert.False(ObjectPickUp.hasCrowbar);
+    }
 }

@@ -10,8 +10,6 @@ static class Play
     public static void Start(string scene, RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
     {
         Application.platform = platform;
-        ExitDoor.plank = true;
-        ObjectPickUp.hasCrowbar = false;
         PauseMenu.isPaused = false;
         Realize.canPickUp = false;
         PickUp.amount = 0;
