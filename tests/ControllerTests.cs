@@ -5,6 +5,18 @@ using Xunit;
 
 public class ControllerTests
 {
+    /// <summary>Adds a scene of the test's own after the build's scenes, once, and starts it.</summary>
+    static void Begin(string scene, System.Action build)
+    {
+        Scenes.Register();
+        if (added.Add(scene))
+            Host.AddScene(scene, build);
+        Host.StartScene(scene);
+        Host.Step();
+    }
+
+    static System.Collections.Generic.HashSet<string> added = new System.Collections.Generic.HashSet<string>();
+
     static GameObject Make(string name, Vector3 position, Transform parent = null)
     {
         GameObject go = new GameObject(name);
@@ -53,9 +65,7 @@ public class ControllerTests
     [Fact]
     public void ThirdPersonPlayerWalksAndRunsAlongTheCameraYaw()
     {
-        Scenes.Register();
-        Host.AddScene("Third Person", ThirdPersonScene);
-        Host.StartScene("Third Person");
+        Begin("Third Person", ThirdPersonScene);
         Transform player = Play.Find("Player").transform;
         Animator anim = Play.Get<Animator>("Model");
 
@@ -76,10 +86,7 @@ public class ControllerTests
     [Fact]
     public void FixedJoystickDrivesTheFirstPersonController()
     {
-        Scenes.Register();
-        Host.AddScene("Joysticks", JoystickScene);
-        Host.StartScene("Joysticks");
-        Host.Step();
+        Begin("Joysticks", JoystickScene);
         FixedJoystick joystick = Play.Get<FixedJoystick>("Fixed Background");
 
         Play.Do("touch Fixed Background 200 150");
@@ -96,10 +103,7 @@ public class ControllerTests
     [Fact]
     public void FloatingJoystickAppearsWhereTouchedAndHidesWhenLifted()
     {
-        Scenes.Register();
-        Host.AddScene("Joysticks", JoystickScene);
-        Host.StartScene("Joysticks");
-        Host.Step();
+        Begin("Joysticks", JoystickScene);
         FloatingJoystick joystick = Play.Get<FloatingJoystick>("Floating");
         GameObject background = Play.Find("Floating Background");
         Assert.False(background.activeSelf);
@@ -120,10 +124,7 @@ public class ControllerTests
     [InlineData(JoystickMode.Vertical, 0f, 0.4f)]
     public void JoystickInOneAxisModeDropsTheOther(JoystickMode mode, float horizontal, float vertical)
     {
-        Scenes.Register();
-        Host.AddScene("Joysticks", JoystickScene);
-        Host.StartScene("Joysticks");
-        Host.Step();
+        Begin("Joysticks", JoystickScene);
         FixedJoystick joystick = Play.Get<FixedJoystick>("Fixed Background");
         joystick.joystickMode = mode;
 

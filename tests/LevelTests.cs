@@ -357,4 +357,21 @@ public class LevelTests
         Assert.True(ExitDoor.plank);
         Assert.False(ObjectPickUp.hasCrowbar);
     }
+
+    [Theory]
+    [InlineData(5f, 5f)]
+    [InlineData(1000f, -1f)]
+    public void OnlyAFasterRunReplacesTheBestTime(float savedBest, float expectedBest)
+    {
+        Play.Start("Main Menu");
+        PlayerPrefs.SetFloat("HouseBestTime", savedBest);
+        Level.Load("House");
+        Play.EnterHouse();
+        Code.symbols = 3;
+        Code.hasKey = true;
+        ExitDoor.plank = false;
+        Play.Do("look Exit Door", "key E");
+        float seconds = Play.Get<HighScore>("High Score").seconds;
+        Assert.Equal(expectedBest < 0 ? seconds : expectedBest, PlayerPrefs.GetFloat("HouseBestTime"));
+    }
 }
