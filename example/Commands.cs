@@ -31,7 +31,8 @@ public static class Commands
         switch (command)
         {
             case "key":
-                Input.Press(Enum.Parse<KeyCode>(rest));
+                if (Enum.TryParse(rest, true, out KeyCode pressed))
+                    Input.Press(pressed);
                 break;
             case "hold":
                 string axis = Name(words, 1);

@@ -88,6 +88,9 @@ public static class ScreenPrinter
             case Renderer renderer:
                 shown[path + " renderer"] = renderer.enabled ? "on" : "off";
                 break;
+            case AudioSource source:
+                shown[path + " volume"] = source.volume < 1 ? Format(source.volume) : "";
+                break;
             case Light light:
                 shown[path + " light"] = Format(light.intensity);
                 break;

@@ -220,8 +220,14 @@ namespace UnityEngine
     {
         public bool isPlaying;
         public bool playOnAwake;
-        public float volume = 1;
         public float pitch = 1;
+        float level = 1;
+
+        public float volume
+        {
+            get { return level; }
+            set { level = Mathf.Clamp(value, 0, 1); }
+        }
 
         public void Play()
         {
