@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// The touch area for looking around: while pressed, TouchDist is the pointer's movement at the
-/// last drag.
+/// The touch area for looking around: TouchDist is the pointer's movement in the current frame.
 /// </summary>
 public class FixedTouchField : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
 {
@@ -20,6 +19,11 @@ public class FixedTouchField : MonoBehaviour, IPointerDownHandler, IDragHandler,
     }
 
     public void OnPointerUp(PointerEventData eventData)
+    {
+        TouchDist = Vector2.zero;
+    }
+
+    void LateUpdate()
     {
         TouchDist = Vector2.zero;
     }

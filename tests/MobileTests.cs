@@ -16,6 +16,8 @@ public class MobileTests
 
         Play.Do("touch Touch Field 500 300", "drag Touch Field 510 300");
         Assert.Equal(10, player.eulerAngles.y, 1);
+        Play.Do("wait 1");
+        Assert.Equal(10, player.eulerAngles.y, 1);
         Play.Do("lift Touch Field");
 
         Play.Do("touch Joystick 150 150", "drag Joystick 150 250", "wait 0.3", "lift Joystick", "touch Touch Field 500 300", "drag Touch Field 501 300", "wait 6");
