@@ -37,7 +37,7 @@ public static class Commands
             case "hold":
                 string axis = Name(words, 1);
                 float value = Number(words[words.Length - 1]);
-                if (Enum.TryParse(axis, out KeyCode key))
+                if (Enum.TryParse(axis, true, out KeyCode key))
                     Input.Hold(key, value != 0);
                 else
                     Input.SetAxis(axis, value);

@@ -121,8 +121,7 @@ public static partial class Scenes
 
         UsableObjectSpawner spawner = Make("Usable Object Spawner", Vector3.zero, house.transform).AddComponent<UsableObjectSpawner>();
         spawner.crowbar = MakeCrowbar(prefabs.transform, PickUpLayer);
-        foreach (float angle in new[] { 157.5f, 292.5f })
-            spawner.spawnpointsList.Add(Make("Crowbar Spawnpoint", Spawn + Around(angle, 1), spawner.transform).transform);
+        spawner.spawnpoints = new[] { Make("Crowbar Spawnpoint", Spawn + Around(157.5f, 1), spawner.transform).transform, Make("Crowbar Spawnpoint", Spawn + Around(292.5f, 1), spawner.transform).transform };
 
         // The enemy, inactive until the intro ends
         GameObject enemy = Make("Enemy", new Vector3(0, 0, 65), house.transform);

@@ -21,7 +21,15 @@ public static class Program
         bool quit = false;
         Application.quitting += () => quit = true;
 
-        Commands.Begin(words.Count > 0 ? words[0] : "Main Menu");
+        string scene = words.Count > 0 ? words[0] : "Main Menu";
+        Scenes.Register();
+        if (!Host.SceneNames.Contains(scene))
+        {
+            Console.Error.WriteLine("No scene \"" + scene + "\" in the build; its scenes: " + string.Join(", ", Host.SceneNames));
+            Environment.ExitCode = 1;
+            return;
+        }
+        Commands.Begin(scene);
         ScreenPrinter.Print(Console.Out);
 
         string line;

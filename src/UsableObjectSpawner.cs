@@ -1,25 +1,28 @@
-using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Places the crowbar at one of its spawn points once the intro ends.
-/// </summary>
 public class UsableObjectSpawner : MonoBehaviour
 {
     public static UsableObjectSpawner instance;
 
     public GameObject crowbar;
 
-    public List<Transform> spawnpointsList = new List<Transform>();
+    public Transform[] spawnpoints;
 
-    private void Awake()
+    int randomSpot;
+
+
+    void Awake()
     {
         instance = this;
     }
 
+    /// <summary>
+    /// Picks one spawn point uniformly; an empty spawnpoints array makes the index out of range.
+    /// </summary>
     public void Spawn()
     {
-        int i = Random.Range(0, spawnpointsList.Count);
-        Instantiate(crowbar, spawnpointsList[i].position, spawnpointsList[i].rotation);
+        randomSpot = Random.Range(0, spawnpoints.Length);
+
+        Instantiate(crowbar, spawnpoints[randomSpot].position, spawnpoints[randomSpot].rotation);
     }
 }

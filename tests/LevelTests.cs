@@ -71,7 +71,7 @@ public class LevelTests
         Assert.Equal(7, RenderSettings.fogEndDistance);
         Assert.Equal(7, QualitySettings.shadowDistance);
         Vector3 crowbar = Play.Find("Crowbar(Clone)").transform.position;
-        Assert.Contains(Play.Find("Usable Object Spawner").GetComponent<UsableObjectSpawner>().spawnpointsList, p => p.position == crowbar);
+        Assert.Contains(Play.Find("Usable Object Spawner").GetComponent<UsableObjectSpawner>().spawnpoints, p => p.position == crowbar);
         Assert.True(Play.Find("Enemy").activeInHierarchy);
         Assert.Null(Play.Find("Chaser(Clone)"));
     }

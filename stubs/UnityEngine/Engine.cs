@@ -205,7 +205,6 @@ namespace UnityEngine
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0; }
 
         /// <summary>Eases the parameter toward the value over dampTime.</summary>
@@ -235,11 +234,6 @@ namespace UnityEngine
                 return;
             isPlaying = true;
             Host.played.Add(this);
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
     }
 

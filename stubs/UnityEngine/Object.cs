@@ -37,7 +37,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            GameObject source = original as GameObject;
             Dictionary<object, object> map = new Dictionary<object, object>();
             GameObject clone = CloneTree(source, map);
             foreach (KeyValuePair<object, object> pair in map)
@@ -83,20 +83,6 @@ namespace UnityEngine
         {
             if (value is Object && map.TryGetValue(value, out object mapped))
                 return mapped;
-            if (value is Array array)
-            {
-                Array copy = (Array)array.Clone();
-                for (int i = 0; i < copy.Length; i++)
-                    copy.SetValue(Remap(copy.GetValue(i), map), i);
-                return copy;
-            }
-            if (value is IList list && value.GetType().IsGenericType)
-            {
-                IList copy = (IList)Activator.CreateInstance(value.GetType());
-                foreach (object item in list)
-                    copy.Add(Remap(item, map));
-                return copy;
-            }
             if (value is Dictionary<string, object> parameters)
                 return new Dictionary<string, object>(parameters);
             return value;
@@ -233,13 +219,6 @@ namespace UnityEngine
         public override string name
         {
             get { return gameObject.name; }
-            set { gameObject.name = value; }
-        }
-
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public bool CompareTag(string tag)
