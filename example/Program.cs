@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -18,6 +19,7 @@ public static class Program
             words.RemoveRange(platform, 2);
         }
 
+        PlayerPrefs.path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "horror-game", "PlayerPrefs.txt");
         bool quit = false;
         Application.quitting += () => quit = true;
 

@@ -1,8 +1,10 @@
-// Stands in for the Unity engine: time, input, cursor, application, PlayerPrefs, render and
-// quality settings, and the plain components (Camera, Light, Animator, AudioSource,
-// ParticleSystem, renderers). Nothing is rendered or heard.
+// Stands in for the Unity engine: time, input, cursor, application, PlayerPrefs (kept in a file the
+// host names), render and quality settings, and the plain components (Camera, Light, Animator,
+// AudioSource, ParticleSystem, renderers). Nothing is rendered or heard.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -122,6 +124,9 @@ namespace UnityEngine
     {
         static Dictionary<string, object> values = new Dictionary<string, object>();
 
+        /// <summary>Host: the file the values are kept in between runs; null keeps them in memory only.</summary>
+        public static string path;
+
         public static int GetInt(string key, int defaultValue = 0)
         {
             return values.TryGetValue(key, out object value) && value is int i ? i : defaultValue;
@@ -130,6 +135,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             values[key] = value;
+            Save();
         }
 
         public static float GetFloat(string key, float defaultValue = 0)
@@ -140,16 +146,41 @@ namespace UnityEngine
         public static void SetFloat(string key, float value)
         {
             values[key] = value;
+            Save();
         }
 
         public static void DeleteKey(string key)
         {
             values.Remove(key);
+            Save();
         }
 
-        public static void DeleteAll()
+        /// <summary>Host: drops the values in memory and reads back what the file holds.</summary>
+        internal static void Load()
         {
             values.Clear();
+            if (path == null || !File.Exists(path))
+                return;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string[] parts = line.Split('\t');
+                if (parts[1] == "int")
+                    values[parts[0]] = int.Parse(parts[2], CultureInfo.InvariantCulture);
+                else
+                    values[parts[0]] = float.Parse(parts[2], CultureInfo.InvariantCulture);
+            }
+        }
+
+        /// <summary>Writes one line a value: key, int or float, and the value, split by tabs.</summary>
+        static void Save()
+        {
+            if (path == null)
+                return;
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, object> pair in values)
+                lines.Add(pair.Key + "\t" + (pair.Value is int ? "int" : "float") + "\t" + Convert.ToString(pair.Value, CultureInfo.InvariantCulture));
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllLines(path, lines);
         }
     }
 
