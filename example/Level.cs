@@ -32,6 +32,8 @@ public static partial class Scenes
         GameObject player = Make("Player", Vector3.zero, null, "Player");
         player.AddComponent<CharacterController>();
         gm.fpsController = player.AddComponent<FirstPersonController>();
+        gm.fpsController.m_WalkSpeed = 3;
+        gm.fpsController.m_RunSpeed = 3;
         player.AddComponent<PositionClamp>();
         player.AddComponent<MouseClamp>();
         JoystickMove joystickMove = player.AddComponent<JoystickMove>();

@@ -53,15 +53,9 @@ public static partial class Scenes
         Make("Load Level", Vector3.zero).AddComponent<LoadLevel>().time = 60;
     }
 
-    /// <summary>The UI, the player of the story scenes, the objects its scripts find by tag and the cinematic camera; returns the hospital root.</summary>
+    /// <summary>The player of the story scenes, the objects its scripts find by tag, the cinematic camera and the UI; returns the hospital root.</summary>
     static Transform StoryPlayer(float yaw)
     {
-        Transform canvas = StoryUI();
-        GameObject objective = Label("Objective", canvas).gameObject;
-        objective.AddComponent<Animator>();
-        objective.AddComponent<Objective>();
-        GameObject paper = Make("Paper", Vector3.zero, canvas, "Paper");
-        paper.AddComponent<Image>();
         GameObject player = Make("Player", Vector3.zero, null, "Player");
         player.transform.rotation = Quaternion.Euler(0, yaw, 0);
         player.AddComponent<CharacterController>();
@@ -84,6 +78,12 @@ public static partial class Scenes
         cinematic.AddComponent<Animator>();
         cinematic.AddComponent<AudioSource>();
         Make("Cinematic Manager", Vector3.zero).AddComponent<CinematicManager>();
+        Transform canvas = StoryUI();
+        GameObject objective = Label("Objective", canvas).gameObject;
+        objective.AddComponent<Animator>();
+        objective.AddComponent<Objective>();
+        GameObject paper = Make("Paper", Vector3.zero, canvas, "Paper");
+        paper.AddComponent<Image>();
         return Make("Hospital", Vector3.zero, null, "Hospital").transform;
     }
 

@@ -15,6 +15,7 @@ public class Dialogue : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        dialogueText = GetComponent<Text>();
     }
 
     private void Start()

@@ -41,6 +41,22 @@ public class EnemyController : MonoBehaviour
     /// </summary>
     void Update()
     {
+        if (target == null)
+        {
+            target = GameObject.FindGameObjectWithTag("Player").transform;
+        }
+
+        // Re-fetch references that became null, for example after the player object was replaced.
+        if (fpsController == null)
+        {
+            fpsController = target.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
+        }
+
+        if (vignette == null)
+        {
+            vignette = target.GetComponentInChildren<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
+        }
+
         float distance = Vector3.Distance(target.position, transform.position);
 
 
@@ -201,22 +217,6 @@ public class EnemyController : MonoBehaviour
                     }
                 }
             }
-        }
-
-        if (target == null)
-        {
-            target = GameObject.FindGameObjectWithTag("Player").transform;
-        }
-
-        // Re-fetch references that became null, for example after the player object was replaced.
-        if (fpsController == null)
-        {
-            fpsController = target.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
-        }
-
-        if (vignette == null)
-        {
-            vignette = target.GetComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
         }
     }
 

@@ -5,7 +5,8 @@ using UnityStandardAssets.Characters.FirstPerson;
 public class Hide : MonoBehaviour
 {
     /// <summary>
-    /// Hiding and leaving are both driven by Update every frame from isHidden.
+    /// Hiding is applied by Update every frame from isHidden; leaving is applied once, while the
+    /// player camera is still off.
     /// </summary>
     public float range = 3f;
 
@@ -61,7 +62,7 @@ public class Hide : MonoBehaviour
             Dismount();
         }
 
-        // Applied every frame, so setting isHidden elsewhere takes effect on the next Update.
+        // Setting isHidden elsewhere takes effect on the next Update.
         if (isHidden)
         {
             if (hideCam != null)
@@ -74,7 +75,7 @@ public class Hide : MonoBehaviour
             fpsController.m_WalkSpeed = 0f;
             fpsController.m_RunSpeed = 0f;
         }
-        else
+        else if (!cam.enabled)
         {
             if (hideCam != null)
             {

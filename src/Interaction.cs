@@ -246,6 +246,8 @@ public class Interaction : MonoBehaviour
 
         if (Physics.Raycast(transform.position, transform.forward, out hit, range) && hit.transform.CompareTag("Hospital Fence"))
         {
+            canInvestigate = false;
+
             // Zero the speeds and disable the controller so the player cannot move during the
             // fade.
             fpsController.m_WalkSpeed = 0;
@@ -257,8 +259,6 @@ public class Interaction : MonoBehaviour
            hospital.SetActive(false);
             
             yield return new WaitForSeconds(5f);
-
-            canInvestigate = false;
 
             // The hospital is shown and the player moved to the point while the screen is faded
             // out.

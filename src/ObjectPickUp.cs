@@ -40,10 +40,10 @@ public class ObjectPickUp : MonoBehaviour
         RaycastHit hit;
 
         // Only objects on the pickUp layers can be taken, and only if they are also tagged
-        // Crowbar.
+        // Crowbar and no crowbar is held.
         if (Physics.Raycast(transform.position, transform.forward, out hit, range, pickUp))
         {
-            if (hit.transform.CompareTag("Crowbar"))
+            if (hit.transform.CompareTag("Crowbar") && !hasCrowbar)
             {
                 hasCrowbar = true;
                 crowbarObject = hit.transform;

@@ -27,12 +27,12 @@ public class PauseMenu : MonoBehaviour
     void Start()
     {
         // Restore Settings
-        QualitySettings.shadowDistance = RenderSettings.fogEndDistance;
         if(GameManager.instance.graphicsDropdown != null)
             GameManager.instance.graphicsDropdown.value = PlayerPrefs.GetInt("GraphicsDropdown", 3);
         // A missing key gives quality level 0 while the dropdown defaults to 3; SetGraphics writes
         // both keys with one index, so they agree once a choice is made.
         QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("Quality", 0));
+        QualitySettings.shadowDistance = RenderSettings.fogEndDistance;
         QualitySettings.resolutionScalingFixedDPIFactor = PlayerPrefs.GetFloat("3DResolution", 1);
         #region Enviroment Detail Restore
         // Enviroment Detail

@@ -244,6 +244,11 @@ public class LevelTests
         Assert.False(Play.Get<OpenAndClose>("Exit Door").isOpen);
         Assert.False(Play.Get<Animator>("Exit Door Frame").GetBool("Open"));
 
+        // The enemy finds a replaced player again.
+        GameObject replaced = player.gameObject;
+        player = Object.Instantiate(replaced, player.position, player.rotation).transform;
+        Object.Destroy(replaced);
+        Play.Do("wait 0.1");
         player.position = agent.transform.position + new Vector3(4, 0, 0);
         VignetteAndChromaticAberration vignette = Play.Get<VignetteAndChromaticAberration>("Player Camera");
         Play.Do("wait 0.2");
