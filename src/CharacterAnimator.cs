@@ -3,7 +3,7 @@ using UnityEngine.AI;
 
 public class CharacterAnimator : MonoBehaviour
 {
-    const float locomationAnimationSmoothTime = 0.1f;
+    const float locomotionAnimationSmoothTime = 0.1f;
 
     NavMeshAgent agent;
     Animator animator;
@@ -20,7 +20,7 @@ public class CharacterAnimator : MonoBehaviour
         {
             // Speed fraction is 0 to 1, but is undefined if agent.speed is 0.
             float speedPercent = agent.velocity.magnitude / agent.speed;
-            animator.SetFloat("speedPercent", speedPercent, locomationAnimationSmoothTime, Time.deltaTime);
+            animator.SetFloat("speedPercent", speedPercent, locomotionAnimationSmoothTime, Time.deltaTime);
         }
     }
 }
