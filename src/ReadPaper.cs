@@ -82,9 +82,9 @@ public class ReadPaper : MonoBehaviour
             {
                 paper.gameObject.SetActive(true);
 
-                PaperObjectHolder paperVar = hit.transform.GetComponent<PaperObjectHolder>();
+                PaperObjectHolder paperHolder = hit.transform.GetComponent<PaperObjectHolder>();
 
-                paper.sprite = paperVar.paper.sprite;
+                paper.sprite = paperHolder.paper.sprite;
 
                 // The note object is destroyed after reading, so each note can be opened only
                 // once.
