@@ -18,13 +18,13 @@ public class Hide : MonoBehaviour
 
     FirstPersonController fpsController;
 
-    Animator text;
+    Animator hideTextAnim;
 
     void Start()
     {
         cam = GetComponent<Camera>();
         fpsController = GetComponentInParent<FirstPersonController>();
-        text = GameObject.FindGameObjectWithTag("Hide Text").GetComponent<Animator>();
+        hideTextAnim = GameObject.FindGameObjectWithTag("Hide Text").GetComponent<Animator>();
     }
 
     void Update()
@@ -33,16 +33,16 @@ public class Hide : MonoBehaviour
 
         if (Physics.Raycast(transform.position, transform.forward, out hit, range, mask))
         {
-            if (text != null)
+            if (hideTextAnim != null)
             {
-                text.SetBool("State", true);
+                hideTextAnim.SetBool("State", true);
             }
         }
         else
         {
-            if (text != null)
+            if (hideTextAnim != null)
             {
-                text.SetBool("State", false);
+                hideTextAnim.SetBool("State", false);
             }
         }
 
@@ -95,9 +95,9 @@ public class Hide : MonoBehaviour
             fpsController = GetComponentInParent<FirstPersonController>();
         }
 
-        if (text == null)
+        if (hideTextAnim == null)
         {
-            text = GameObject.FindGameObjectWithTag("Hide Text").GetComponent<Animator>();
+            hideTextAnim = GameObject.FindGameObjectWithTag("Hide Text").GetComponent<Animator>();
         }
     }
 
